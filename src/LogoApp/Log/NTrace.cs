@@ -1,0 +1,8 @@
+using LogoPayrollApp.LogoApp.Log.Tracing;
+
+namespace LogoPayrollApp.LogoApp.Log
+{
+    public class NTrace : NTraceBase<NTraceMsgPack, NTrace>
+    {
+    }
+}
