@@ -1,5 +1,6 @@
 // Example host standing in for the ERP program: it loads the plug-in by its ProgId, answers its GetConfig from
-// host.json, shows its widgets, and does the ERP's part of ExecuteAction (lookups and voucher display).
+// host.json, shows its widgets, sends an event when one opens and an action when its window closes, and does
+// the ERP's part of ExecuteAction (lookups and voucher display).
 using LPlugin;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -29,15 +30,21 @@ namespace Stubs
             var _Host = new ErpHost(JObject.Parse(File.ReadAllText(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "host.json"))));
             var _Plugin = (ILogoPlugin)Assembly.LoadFrom(Path.GetFullPath(args[0])).CreateInstance("LogoPayrollApp.AppInit");
             _Plugin.SetHost(_Host);
+            Console.WriteLine($"{_Plugin.GetDescription()} v{_Plugin.GetVersion()} {_Plugin.GetApiKey("")} extension:{_Plugin.GetExtension("")} apprights:{_Plugin.GetConfig("{\"type\":\"apprights\"}")}");
             var _Main = new Form { Text = _Plugin.GetDescription(), Width = 500, Height = 150 };
             var _Widgets = new FlowLayoutPanel { Dock = DockStyle.Fill };
             foreach (var _Widget in JArray.Parse(_Plugin.GetWidgets()))
             {
                 var _Button = new Button { Text = (string)_Widget["header"], AutoSize = true };
-                _Button.Click += (sender, e) => _Plugin.ShowWidget("{\"ParentHandle\":" + _Main.Handle + "}");
+                _Button.Click += (sender, e) =>
+                {
+                    var _Reply = _Plugin.ShowWidget("{\"ParentHandle\":" + _Main.Handle + "}");
+                    _Plugin.OnEvent(new JObject { { "type", "widgetshown" }, { "data", JObject.Parse(_Reply) } }.ToString(Formatting.None));
+                };
                 _Widgets.Controls.Add(_Button);
             }
             _Main.Controls.Add(_Widgets);
+            _Main.FormClosing += (sender, e) => _Plugin.ExecuteAction("{\"type\":\"close\"}");
             Application.Run(_Main);
         }
 
