@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Net;
 using System.Text;
+using System.Threading;
 
 namespace Stubs
 {
@@ -34,7 +35,8 @@ namespace Stubs
             _PrefixPath = new Uri(prefix).AbsolutePath;
             _Listener.Prefixes.Add(prefix);
             _Listener.Start();
-            Listen();
+            // A thread of its own, so that no caller's context waits for it, and a caller's UI thread may wait for an answer.
+            new Thread(Listen) { IsBackground = true }.Start();
         }
 
         /// <summary>
@@ -42,15 +44,14 @@ namespace Stubs
         /// </summary>
         protected abstract object Handle(string method, string[] path, JToken body, string token);
 
-        private async void Listen()
+        private void Listen()
         {
             while (true)
             {
                 HttpListenerContext _Context;
-                // Never on the caller's UI thread, which may be waiting for an answer.
                 try
                 {
-                    _Context = await _Listener.GetContextAsync().ConfigureAwait(false);
+                    _Context = _Listener.GetContext();
                 }
                 catch (Exception)
                 {

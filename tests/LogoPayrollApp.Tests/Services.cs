@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using PayrollApp.Core;
 using Stubs;
 using System;
 using System.IO;
@@ -25,6 +26,19 @@ namespace LogoPayrollApp.Tests
             var _Plugin = new AppInit();
             _Plugin.SetHost(Host);
             return _Plugin;
+        }
+
+        /// <summary>
+        /// The ERP params as FrmMain builds them from the host, so far as the ERP's REST service reads them.
+        /// </summary>
+        public static JObject ErpParams()
+        {
+            return new JObject { { "TrustedKey", Config["trustedkey"]["key"] } };
+        }
+
+        public static PayrollManager Manager(string password)
+        {
+            return new PayrollManager(new PayrollIntegrationSetting { ServiceAdr = (string)Config["widgets"]["LogoPayrollApp"]["settings"][0]["value"], UserName = "bordro", UserPwd = password }, ErpParams());
         }
 
         /// <summary>
