@@ -1,5 +1,8 @@
 using LogoPayrollApp.LogoApp;
+using LogoPayrollApp.LogoApp.Common;
 using LogoPayrollApp.LogoApp.Enums;
+using LogoPayrollApp.LogoApp.Log;
+using LogoPayrollApp.LogoApp.Log.Tracing;
 using NAF.Plugin.UI;
 using Newtonsoft.Json.Linq;
 using PayrollApp.Core;
@@ -8,6 +11,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -67,6 +71,25 @@ namespace LogoPayrollApp.Tests
             Assert.Contains("[Info] OnEvent {\"type\":\"saved\",\"data\":7}", _Log);
             Assert.Contains("[Info] ExecuteAction {\"type\":\"refresh\"}", _Log);
             Assert.DoesNotContain("below-level", _Log);
+        }
+
+        [Fact]
+        public void Trace_RollsAnOversizedFileAsideKeepingFileMaxCount()
+        {
+            var _Folder = Path.Combine(Services.Folder, "RollLogs");
+            if (Directory.Exists(_Folder))
+                Directory.Delete(_Folder, true);
+            NTrace.TraceSettings = new NTraceSettings { AutoFlush = true, EnableFileLog = true, FileLogPath = Path.Combine("RollLogs", "log.txt"), FileMaxCount = 2, FileMaxSize = 0, TraceLevel = LogLevel.Info };
+            for (int i = 0; i < 4; i++)
+            {
+                Thread.Sleep(5);
+                Singleton<NTrace>.Instance().Configure(true);
+                Singleton<NTrace>.Instance().Write(LogLevel.Info, "line-" + i);
+            }
+            AppInit.ConfigureLogger(LogLevel.Info);
+            // Each file holds one line; the oldest rolled file, with line-0, is deleted.
+            Assert.Equal(new[] { "line-1", "line-2", "line-3" }, Directory.GetFiles(_Folder, "log.*.txt").OrderBy(x => x).Concat(new[] { Path.Combine(_Folder, "log.txt") })
+                .Select(x => File.ReadAllText(x).Trim().Split(' ').Last()));
         }
 
         [Fact]
