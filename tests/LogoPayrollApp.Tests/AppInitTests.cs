@@ -79,6 +79,8 @@ namespace LogoPayrollApp.Tests
             var _Folder = Path.Combine(Services.Folder, "RollLogs");
             if (Directory.Exists(_Folder))
                 Directory.Delete(_Folder, true);
+            // Sets RootPath, which the settings below are relative to.
+            AppInit.ConfigureLogger(LogLevel.Info);
             NTrace.TraceSettings = new NTraceSettings { AutoFlush = true, EnableFileLog = true, FileLogPath = Path.Combine("RollLogs", "log.txt"), FileMaxCount = 2, FileMaxSize = 0, TraceLevel = LogLevel.Info };
             for (int i = 0; i < 4; i++)
             {
