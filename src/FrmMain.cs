@@ -10,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace LogoPayrollApp
@@ -21,11 +22,13 @@ namespace LogoPayrollApp
         PayrollIntegrationSetting _PayrollIntegrationSetting;
         PayrollManager _PayrollManager;
         public Tenant _Tenant;
+        // One tenant's lists load at a time; a later selection waits and then loads the tenant picked last.
+        readonly object _FillCombosLock = new object();
 
         public FrmMain()
         {
             InitializeComponent();
-            // Worker threads in FillCombos, DoIntegration and appendOutput set control properties
+            // Worker threads in DoIntegration and appendOutput set control properties
             // directly. This turns off the check that would otherwise throw
             // InvalidOperationException for those cross-thread calls.
             CheckForIllegalCrossThreadCalls = false;
@@ -122,13 +125,17 @@ namespace LogoPayrollApp
 
         private void FillCombos()
         {
+            Monitor.Enter(_FillCombosLock);
             try
             {
                 SetLoading(true);
-                // On the first call from initUI, no tenant has been picked through the event yet,
-                // so the combo's current selection is used.
-                if (_Tenant.isNotAssigned()) _Tenant = cbTenant.SelectedItem as Tenant;
-                UIControlEnable(false);
+                this.Invoke(new MethodInvoker(() =>
+                {
+                    // On the first call from initUI, no tenant has been picked through the event yet,
+                    // so the combo's current selection is used.
+                    if (_Tenant.isNotAssigned()) _Tenant = cbTenant.SelectedItem as Tenant;
+                    UIControlEnable(false);
+                }));
 
 
                 List<Task> tasks = new List<Task>();
@@ -136,27 +143,34 @@ namespace LogoPayrollApp
                 var _BranchfTask = Task.Run(() =>
                     {
                         var _BranchList = _PayrollManager.GetBranchList(_Tenant);
-                        chkBranchListBox.Items.Clear();
-                        chkBranchListBox.DisplayMember = "Info";
-                        chkBranchListBox.ValueMember = "id";
-
-                        foreach (var _iCost in _BranchList)
+                        // The list is filled on the UI thread, which owns it.
+                        this.Invoke(new MethodInvoker(() =>
                         {
-                            chkBranchListBox.Items.Add(_iCost);
-                        }
+                            chkBranchListBox.Items.Clear();
+                            chkBranchListBox.DisplayMember = "Info";
+                            chkBranchListBox.ValueMember = "id";
+
+                            foreach (var _iCost in _BranchList)
+                            {
+                                chkBranchListBox.Items.Add(_iCost);
+                            }
+                        }));
                     });
                 tasks.Add(_BranchfTask);
 
                 var _CostCenterTask = Task.Run(() =>
                 {
                     var _CostCenterList = _PayrollManager.GetCostCenterList(_Tenant);
-                    chkCostListBox.Items.Clear();
-                    chkCostListBox.DisplayMember = "title";
-                    chkCostListBox.ValueMember = "id";
-                    foreach (var _iCost in _CostCenterList)
+                    this.Invoke(new MethodInvoker(() =>
                     {
-                        chkCostListBox.Items.Add(_iCost);
-                    }
+                        chkCostListBox.Items.Clear();
+                        chkCostListBox.DisplayMember = "title";
+                        chkCostListBox.ValueMember = "id";
+                        foreach (var _iCost in _CostCenterList)
+                        {
+                            chkCostListBox.Items.Add(_iCost);
+                        }
+                    }));
                 });
                 tasks.Add(_CostCenterTask);
 
@@ -164,9 +178,12 @@ namespace LogoPayrollApp
                     {
                         // Newest period first, so the default selection is the latest period.
                         var _PeriodList = _PayrollManager.GetPeriodList(_Tenant).OrderByDescending(x => x.startDate).ToList();
-                        cbPeriods.DataSource = _PeriodList;
-                        cbPeriods.DisplayMember = "description";
-                        cbPeriods.ValueMember = "id";
+                        this.Invoke(new MethodInvoker(() =>
+                        {
+                            cbPeriods.DataSource = _PeriodList;
+                            cbPeriods.DisplayMember = "description";
+                            cbPeriods.ValueMember = "id";
+                        }));
                     });
                 tasks.Add(_PeriodTask);
 
@@ -175,7 +192,7 @@ namespace LogoPayrollApp
                 // leaves the filters disabled.
                 Task.WaitAll(tasks.ToArray());
 
-                UIControlEnable(true);
+                this.Invoke(new MethodInvoker(() => UIControlEnable(true)));
                 SetLoading(false);
             }
 
@@ -187,6 +204,7 @@ namespace LogoPayrollApp
             finally
             {
                 SetLoading(false);
+                Monitor.Exit(_FillCombosLock);
             }
         }
 

@@ -41,6 +41,8 @@ namespace LogoPayrollApp.Tests
             Services.WaitFor(() => _Output.Text != "");
             Assert.Matches("^[0-9]{15} numaralı fiş oluşturuldu ve bordro servisine kaydedildi.$", _Output.Text.Trim());
 
+            // The lists of a newly selected tenant are filled on the UI thread alone.
+            Control.CheckForIllegalCrossThreadCalls = true;
             Services.Field<ComboBox>(_Form, "cbTenant").SelectedIndex = 1;
             Services.WaitFor(() => _Branches.Items.Count == 1 && _Button.Enabled);
             Assert.Equal("IY01 - Manisa Depo", ((BranchDTO)_Branches.Items[0]).Info);
