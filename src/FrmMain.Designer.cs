@@ -39,9 +39,9 @@ namespace LogoPayrollApp
             this.btnProjectCode = new System.Windows.Forms.Button();
             this.txtProjectCode = new System.Windows.Forms.TextBox();
             this.lblProjectCode = new System.Windows.Forms.Label();
-            this.checkBox2 = new System.Windows.Forms.CheckBox();
+            this.chkCumulateByCostCenter = new System.Windows.Forms.CheckBox();
             this.label6 = new System.Windows.Forms.Label();
-            this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.chkCumulateByBranch = new System.Windows.Forms.CheckBox();
             this.label5 = new System.Windows.Forms.Label();
             this.cbPeriods = new System.Windows.Forms.ComboBox();
             this.label4 = new System.Windows.Forms.Label();
@@ -50,7 +50,7 @@ namespace LogoPayrollApp
             this.cbTenant = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.richTextBox1 = new System.Windows.Forms.RichTextBox();
+            this.txtOutput = new System.Windows.Forms.RichTextBox();
             this.panel2 = new System.Windows.Forms.Panel();
             this.btnCreateVoucher = new System.Windows.Forms.Button();
             this.pnlFillter.SuspendLayout();
@@ -68,9 +68,9 @@ namespace LogoPayrollApp
             this.pnlFillter.Controls.Add(this.btnProjectCode);
             this.pnlFillter.Controls.Add(this.txtProjectCode);
             this.pnlFillter.Controls.Add(this.lblProjectCode);
-            this.pnlFillter.Controls.Add(this.checkBox2);
+            this.pnlFillter.Controls.Add(this.chkCumulateByCostCenter);
             this.pnlFillter.Controls.Add(this.label6);
-            this.pnlFillter.Controls.Add(this.checkBox1);
+            this.pnlFillter.Controls.Add(this.chkCumulateByBranch);
             this.pnlFillter.Controls.Add(this.label5);
             this.pnlFillter.Controls.Add(this.cbPeriods);
             this.pnlFillter.Controls.Add(this.label4);
@@ -161,14 +161,14 @@ namespace LogoPayrollApp
             this.lblProjectCode.TabIndex = 10;
             this.lblProjectCode.Text = "Proje Kodu";
             // 
-            // checkBox2
+            // chkCumulateByCostCenter
             // 
-            this.checkBox2.AutoSize = true;
-            this.checkBox2.Location = new System.Drawing.Point(226, 246);
-            this.checkBox2.Name = "checkBox2";
-            this.checkBox2.Size = new System.Drawing.Size(15, 14);
-            this.checkBox2.TabIndex = 7;
-            this.checkBox2.UseVisualStyleBackColor = true;
+            this.chkCumulateByCostCenter.AutoSize = true;
+            this.chkCumulateByCostCenter.Location = new System.Drawing.Point(226, 246);
+            this.chkCumulateByCostCenter.Name = "chkCumulateByCostCenter";
+            this.chkCumulateByCostCenter.Size = new System.Drawing.Size(15, 14);
+            this.chkCumulateByCostCenter.TabIndex = 7;
+            this.chkCumulateByCostCenter.UseVisualStyleBackColor = true;
             // 
             // label6
             // 
@@ -179,14 +179,14 @@ namespace LogoPayrollApp
             this.label6.TabIndex = 6;
             this.label6.Text = "Tüm Masraf Merkezleri Kümüle Edilsin";
             // 
-            // checkBox1
+            // chkCumulateByBranch
             // 
-            this.checkBox1.AutoSize = true;
-            this.checkBox1.Location = new System.Drawing.Point(205, 128);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.Size = new System.Drawing.Size(15, 14);
-            this.checkBox1.TabIndex = 3;
-            this.checkBox1.UseVisualStyleBackColor = true;
+            this.chkCumulateByBranch.AutoSize = true;
+            this.chkCumulateByBranch.Location = new System.Drawing.Point(205, 128);
+            this.chkCumulateByBranch.Name = "chkCumulateByBranch";
+            this.chkCumulateByBranch.Size = new System.Drawing.Size(15, 14);
+            this.chkCumulateByBranch.TabIndex = 3;
+            this.chkCumulateByBranch.UseVisualStyleBackColor = true;
             // 
             // label5
             // 
@@ -254,7 +254,7 @@ namespace LogoPayrollApp
             // panel1
             // 
             this.panel1.BackColor = System.Drawing.Color.White;
-            this.panel1.Controls.Add(this.richTextBox1);
+            this.panel1.Controls.Add(this.txtOutput);
             this.panel1.Controls.Add(this.panel2);
             this.panel1.Controls.Add(this.pnlFillter);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -263,15 +263,15 @@ namespace LogoPayrollApp
             this.panel1.Size = new System.Drawing.Size(511, 424);
             this.panel1.TabIndex = 2;
             // 
-            // richTextBox1
+            // txtOutput
             // 
-            this.richTextBox1.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.richTextBox1.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.richTextBox1.Location = new System.Drawing.Point(0, 318);
-            this.richTextBox1.Name = "richTextBox1";
-            this.richTextBox1.Size = new System.Drawing.Size(511, 68);
-            this.richTextBox1.TabIndex = 29;
-            this.richTextBox1.Text = "";
+            this.txtOutput.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.txtOutput.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.txtOutput.Location = new System.Drawing.Point(0, 318);
+            this.txtOutput.Name = "txtOutput";
+            this.txtOutput.Size = new System.Drawing.Size(511, 68);
+            this.txtOutput.TabIndex = 29;
+            this.txtOutput.Text = "";
             // 
             // panel2
             // 
@@ -320,9 +320,9 @@ namespace LogoPayrollApp
         private System.Windows.Forms.Button btnProjectCode;
         private System.Windows.Forms.TextBox txtProjectCode;
         private System.Windows.Forms.Label lblProjectCode;
-        private System.Windows.Forms.CheckBox checkBox2;
+        private System.Windows.Forms.CheckBox chkCumulateByCostCenter;
         private System.Windows.Forms.Label label6;
-        private System.Windows.Forms.CheckBox checkBox1;
+        private System.Windows.Forms.CheckBox chkCumulateByBranch;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.ComboBox cbPeriods;
         private System.Windows.Forms.Label label4;
@@ -332,7 +332,7 @@ namespace LogoPayrollApp
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.PictureBox picLoader;
-        private System.Windows.Forms.RichTextBox richTextBox1;
+        private System.Windows.Forms.RichTextBox txtOutput;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Button btnCreateVoucher;
         private System.Windows.Forms.CheckedListBox chkCostListBox;

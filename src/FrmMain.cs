@@ -213,8 +213,8 @@ namespace LogoPayrollApp
             chkBranchListBox.Enabled = Value;
             chkCostListBox.Enabled = Value;
             cbPeriods.Enabled = Value;
-            checkBox1.Enabled = Value;
-            checkBox2.Enabled = Value;
+            chkCumulateByBranch.Enabled = Value;
+            chkCumulateByCostCenter.Enabled = Value;
             btnCreateVoucher.Enabled = Value;
             txtProjectCode.Enabled = Value;
             btnProjectCode.Enabled = Value;
@@ -312,7 +312,7 @@ namespace LogoPayrollApp
         /// </summary>
         private void btnGetRecords_Click(object sender, EventArgs e)
         {
-            richTextBox1.Clear();
+            txtOutput.Clear();
             try
             {
 
@@ -333,8 +333,8 @@ namespace LogoPayrollApp
 
         private void appendOutput(string msg)
         {
-            richTextBox1.AppendText(msg + "\r\n");
-            richTextBox1.ScrollToCaret();
+            txtOutput.AppendText(msg + "\r\n");
+            txtOutput.ScrollToCaret();
         }
 
         private void OpenForm(object Data)
@@ -476,10 +476,8 @@ namespace LogoPayrollApp
         private RequestForIntegration GetRequestForIntegration()
         {
             var _RequestForIntegration = new RequestForIntegration();
-            // checkBox1 is the per-workplace breakdown option and checkBox2 the
-            // cumulate-all-cost-centres option.
-            _RequestForIntegration.cumulateByBranch = checkBox1.Checked;
-            _RequestForIntegration.cumulateByCostCenter = checkBox2.Checked;
+            _RequestForIntegration.cumulateByBranch = chkCumulateByBranch.Checked;
+            _RequestForIntegration.cumulateByCostCenter = chkCumulateByCostCenter.Checked;
             foreach (BranchDTO iBranch in chkBranchListBox.CheckedItems)
             {
                 _RequestForIntegration.branchIdList.Add(iBranch.id);

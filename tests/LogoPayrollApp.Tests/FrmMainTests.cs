@@ -16,7 +16,7 @@ namespace LogoPayrollApp.Tests
             var _Form = Services.Opened();
             var _Branches = Services.Field<CheckedListBox>(_Form, "chkBranchListBox");
             var _CostCenters = Services.Field<CheckedListBox>(_Form, "chkCostListBox");
-            var _Output = Services.Field<RichTextBox>(_Form, "richTextBox1");
+            var _Output = Services.Field<RichTextBox>(_Form, "txtOutput");
             var _Button = Services.Field<Button>(_Form, "btnCreateVoucher");
             // A right click on the list opens its menu.
             var _RightClick = Message.Create(_CostCenters.Handle, 0x0205, IntPtr.Zero, IntPtr.Zero);
