@@ -150,9 +150,9 @@ namespace LogoPayrollApp
                             chkBranchListBox.DisplayMember = "Info";
                             chkBranchListBox.ValueMember = "id";
 
-                            foreach (var _iCost in _BranchList)
+                            foreach (var _iBranch in _BranchList)
                             {
-                                chkBranchListBox.Items.Add(_iCost);
+                                chkBranchListBox.Items.Add(_iBranch);
                             }
                         }));
                     });
@@ -236,12 +236,11 @@ namespace LogoPayrollApp
                     {
                         // A true value shows the project code controls. For ERP types with no case
                         // here, the controls keep their designer default, which is visible.
-                        var _ProjeKoduHide = (bool)_PayrollManager.ErpIntegrator.ErpParams["ProjeKodu"];
+                        var _ProjeKoduVisible = (bool)_PayrollManager.ErpIntegrator.ErpParams["ProjeKodu"];
 
-                        lblProjectCode.Visible = _ProjeKoduHide;
-                        lblProjectCode.Visible = _ProjeKoduHide;
-                        txtProjectCode.Visible = _ProjeKoduHide;
-                        btnProjectCode.Visible = _ProjeKoduHide;
+                        lblProjectCode.Visible = _ProjeKoduVisible;
+                        txtProjectCode.Visible = _ProjeKoduVisible;
+                        btnProjectCode.Visible = _ProjeKoduVisible;
                         break;
                     }
             }
@@ -468,8 +467,7 @@ namespace LogoPayrollApp
         {
 
 
-            var _ResponseIntegrationData = _PayrollManager.GetCostCenterDistributionReportForIntegration(_Tenant, _RequestForIntegration);
-            return _ResponseIntegrationData;
+            return _PayrollManager.GetCostCenterDistributionReportForIntegration(_Tenant, _RequestForIntegration);
 
         }
 
@@ -522,18 +520,16 @@ namespace LogoPayrollApp
 
         private void btnProjectCode_Click(object sender, EventArgs e)
         {
-            var _F = new LogoApp.Models.NetsisNetLookUp();
-            _F.LookUpFields.Add(new LogoApp.Models.NetsisLookUpFields() { FieldCaption = "PROJE_KODU", FieldName = "PROJE_KODU", FieldType = 0 });
-            _F.LookUpFields.Add(new LogoApp.Models.NetsisLookUpFields() { FieldCaption = "PROJE_ACIKLAMA", FieldName = "PROJE_ACIKLAMA", FieldType = 0 });
-            _F.LookUpCation = "Proje kodu Rehberi";
-            _F.ReturnIndex = 1;
-            _F.ViewName = "PROJE_EKR";
-
-            var aa = AppHelper.Instance().OpenLookUp(_F);
+            var _LookUp = new LogoApp.Models.NetsisNetLookUp();
+            _LookUp.LookUpFields.Add(new LogoApp.Models.NetsisLookUpFields() { FieldCaption = "PROJE_KODU", FieldName = "PROJE_KODU", FieldType = 0 });
+            _LookUp.LookUpFields.Add(new LogoApp.Models.NetsisLookUpFields() { FieldCaption = "PROJE_ACIKLAMA", FieldName = "PROJE_ACIKLAMA", FieldType = 0 });
+            _LookUp.LookUpCation = "Proje kodu Rehberi";
+            _LookUp.ReturnIndex = 1;
+            _LookUp.ViewName = "PROJE_EKR";
 
             // The lookup's reply is parsed as JSON, and its result_Data is copied into the text
             // box.
-            dynamic _jsonDat = JObject.Parse(aa);
+            dynamic _jsonDat = JObject.Parse(AppHelper.Instance().OpenLookUp(_LookUp));
             txtProjectCode.Text = _jsonDat.result_Data;
 
 
