@@ -202,8 +202,8 @@ namespace LogoPayrollApp
                 LogoApp.Log.Tracing.NTraceBase<LogoApp.Log.Tracing.NTraceMsgPack, LogoApp.Log.NTrace>.TraceSettings = new LogoApp.Log.Tracing.NTraceSettings
                 {
                     AutoFlush = true,
-                    EnableFileLog = (logLevel == LogLevel.Off ? false : true),
-                    FileLogPath = Path.Combine("LogoPayrollAppLogs", $"log.txt"),
+                    EnableFileLog = logLevel != LogLevel.Off,
+                    FileLogPath = Path.Combine("LogoPayrollAppLogs", "log.txt"),
                     FileMaxCount = 10,
                     FileMaxSize = 10,
                     TraceLevel = (logLevel == LogLevel.Off ? LogLevel.Fatal : logLevel)
